@@ -344,7 +344,7 @@ public class DBServices
                 }
                 else
                 {
-                    if (nwstart <= ststart[index1] && nwend <= stends[index1])
+                    if (nwstart <= ststart[index1])
                     {
                         fnal = false;
                         break;

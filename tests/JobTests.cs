@@ -124,6 +124,7 @@ public class JobTests
         Assert.False(s.Free("Mon", "09:30", "10:30"));
         Assert.False(s.Free("Mon", "10:15", "10:45"));
         Assert.False(s.Free("Mon", "10:30", "11:30"));
+        Assert.False(s.Free("Mon", "09:00", "12:00"));
     }
 
     [Fact]

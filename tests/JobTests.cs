@@ -17,9 +17,10 @@ public class JobTests
         string tag = Scene.Unique("");
         new Center { center_name = "zzB" + tag, center_city = "Pune", contact_info = "1" }.Add();
         new Center { center_name = "zzA" + tag, center_city = "Goa", contact_info = "2" }.Add();
-        List<string> names = Column(new Center().AllCenters(), "Center_name");
+        DataTable centers = new Center().AllCenters();
+        List<string> names = Column(centers, "Center_name");
         Assert.True(names.IndexOf("zzA" + tag) >= 0 && names.IndexOf("zzA" + tag) < names.IndexOf("zzB" + tag));
-        Assert.Equal("Goa", Scene.Row(new Center().AllCenters(), "Center_name", "zzA" + tag)["Center_city"]);
+        Assert.Equal("Goa", Scene.Row(centers, "Center_name", "zzA" + tag)["Center_city"]);
     }
 
     [Fact]

@@ -37,6 +37,7 @@ public class DBServices
             catch (Exception ex)
             {
                 con.Close();
+                throw;
             }
     }
     #endregion
@@ -82,6 +83,7 @@ public class DBServices
         catch (Exception ex)
         {
             con.Close();
+            throw;
         }
 
     }
@@ -112,6 +114,7 @@ public class DBServices
         catch (Exception ex)
         {
             con.Close();
+            throw;
         }
     }
     #endregion
@@ -135,9 +138,17 @@ public class DBServices
         cmd.Parameters.AddWithValue("@rtech", room.supportTech);
         cmd.Parameters.AddWithValue("@rstr", room.Strength);
         cmd.Parameters.AddWithValue("@center", room.center.center_id);
-        con.Open();
-        cmd.ExecuteNonQuery();
-        con.Close();
+        try
+        {
+            con.Open();
+            cmd.ExecuteNonQuery();
+            con.Close();
+        }
+        catch (Exception ex)
+        {
+            con.Close();
+            throw;
+        }
     }
     #endregion
 
@@ -170,6 +181,7 @@ public class DBServices
         catch (Exception ex)
         {
             con.Close();
+            throw;
         }
     }
     #endregion
@@ -208,6 +220,7 @@ public class DBServices
         catch (Exception ex)
         {
             con.Close();
+            throw;
         }
     }
     #endregion
@@ -286,9 +299,17 @@ public class DBServices
             cmd.Parameters.AddWithValue("@sTime", b.startTime);
             cmd.Parameters.AddWithValue("@eTime", b.endTime);
             cmd.Parameters.AddWithValue("@rId", b.roomId);
-            con.Open();
-            cmd.ExecuteNonQuery();
-            con.Close();
+            try
+            {
+                con.Open();
+                cmd.ExecuteNonQuery();
+                con.Close();
+            }
+            catch (Exception ex)
+            {
+                con.Close();
+                throw;
+            }
         }
         cmd = new SqlCommand("update BatchTbl set isScheduled='true'  where BatchId=@bid", con);
         cmd.Parameters.AddWithValue("@bid", bid);
@@ -301,6 +322,7 @@ public class DBServices
         catch(Exception e)
         {
             con.Close();
+            throw;
         }
     }
     public bool checkBatchSchedule(BatchSchedule batch, int centerid)
@@ -417,6 +439,7 @@ public class DBServices
         catch (Exception e)
         {
             con.Close();
+            throw;
         }
     }
     #endregion
@@ -441,6 +464,7 @@ public class DBServices
         catch (Exception e)
         {
             con.Close();
+            throw;
         }
     }
     #endregion
@@ -459,6 +483,7 @@ public class DBServices
         catch (Exception e)
         {
             con.Close();
+            throw;
         }
     }
     #endregion

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using Npgsql;
 using Xunit;
 
 public class JobTests
@@ -21,6 +22,7 @@ public class JobTests
         List<string> names = Column(centers, "Center_name");
         Assert.True(names.IndexOf("zzA" + tag) >= 0 && names.IndexOf("zzA" + tag) < names.IndexOf("zzB" + tag));
         Assert.Equal("Goa", Scene.Row(centers, "Center_name", "zzA" + tag)["Center_city"]);
+        Assert.Throws<PostgresException>(() => new Center { center_name = new string('z', 101), center_city = "Pune", contact_info = "3" }.Add());
     }
 
     [Fact]
@@ -39,6 +41,7 @@ public class JobTests
         DataRow row = Scene.Row(s.Counsellor.AllCounsellors(), "co_uname", s.Counsellor.co_uname);
         Assert.Equal("Asha", row["co_name"]);
         Assert.Equal(s.Center.center_name, row["Center_name"]);
+        Assert.Throws<PostgresException>(() => new Counsellor { co_name = "Lost", co_uname = "lost", co_pass = "pw", center = new Center() }.Add());
     }
 
     [Fact]
@@ -86,6 +89,8 @@ public class JobTests
         Assert.Equal(batch.BatchName, info["bacthName"]);
         Assert.Equal(new DateTime(2027, 1, 4), info["StartDate"]);
         Assert.Equal(false, info["isScheduled"]);
+        batch.facId = 0;
+        Assert.Throws<PostgresException>(() => batch.Add());
     }
 
     [Fact]

@@ -337,53 +337,51 @@ public class DBServices
         int total = dt.Rows.Count;
         if (total > 0)
         {
-            DateTime[] ststart=new DateTime[total]; 
-            DateTime[] stends=new DateTime[total];
-            int index1 = 0;
+            DateTime[] starts=new DateTime[total]; 
+            DateTime[] ends=new DateTime[total];
+            int index = 0;
             foreach(DataRow dr in dt.Rows)
             {
-                string temp1 = dr["startTime"].ToString();
-                string temp2 = dr["endTime"].ToString();
-                ststart[index1] = Convert.ToDateTime(temp1);
-                stends[index1] = Convert.ToDateTime(temp2);
-                index1++;
+                starts[index] = Convert.ToDateTime(dr["startTime"].ToString());
+                ends[index] = Convert.ToDateTime(dr["endTime"].ToString());
+                index++;
             }
-            DateTime nwstart=Convert.ToDateTime(batch.startTime);
-            DateTime nwend=Convert.ToDateTime(batch.endTime);
-            Array.Sort(ststart);
-            Array.Sort(stends);
-            bool fnal = true;
-            for (index1 = 0; index1 < total; index1++)
+            DateTime newStart=Convert.ToDateTime(batch.startTime);
+            DateTime newEnd=Convert.ToDateTime(batch.endTime);
+            Array.Sort(starts);
+            Array.Sort(ends);
+            bool isFree = true;
+            for (index = 0; index < total; index++)
             {
-                if (nwend <= ststart[index1])
+                if (newEnd <= starts[index])
                 {
-                    fnal = true;
+                    isFree = true;
                     break;
                 }
-                else if (nwstart >= stends[index1])
+                else if (newStart >= ends[index])
                 {
                     continue;
                 }
                 else
                 {
-                    if (nwstart <= ststart[index1])
+                    if (newStart <= starts[index])
                     {
-                        fnal = false;
+                        isFree = false;
                         break;
                     }
-                    else if (nwstart >= ststart[index1] && nwend <= stends[index1])
+                    else if (newStart >= starts[index] && newEnd <= ends[index])
                     {
-                        fnal = false;
+                        isFree = false;
                         break;
                     }
-                    else if (nwstart >= ststart[index1] && nwend >= stends[index1])
+                    else if (newStart >= starts[index] && newEnd >= ends[index])
                     {
-                        fnal = false;
+                        isFree = false;
                         break;
                     }
                 }
             }
-            return fnal;
+            return isFree;
         }
         return true;
     }
